@@ -139,12 +139,14 @@ namespace Galvirel.Applications.PowerBlog.PersonalClient2
 			b.LoadXml(plopdata);
 
 			// clone the plop nodes
-			string strNewPlop = b.BlogNode.SelectSingleNode("drops/drop").OuterXml;
+			string strNewPlop;
 
 			// Wrapped input keeps the whole drops element; unwrapped input writes just the single
 			// first drop.
 			if(wrapped)
 				strNewPlop =  b.BlogNode.SelectSingleNode("drops").OuterXml;
+			else
+				strNewPlop = b.BlogNode.SelectSingleNode("drops/drop").OuterXml;
 
 			// open a file for output
 			string fOut = path + "\\" + fname + ".drop";
